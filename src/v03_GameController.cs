@@ -111,7 +111,7 @@ public class v03_GameController : MonoBehaviour {
 		End_Game = true;
 		adM_Ads = 0;
 		SpeedUp = SpeedUp_Start;
-		Restart_Menu_Continue.anchoredPosition = new Vector2 (Screen.height * 10, Restart_Menu.anchoredPosition.y);
+		Restart_Menu_Continue.anchoredPosition = new Vector2 (Screen.height * 10, Restart_Menu_Continue.anchoredPosition.y);
 		Time.timeScale = 1f;
 	}
 
@@ -168,7 +168,7 @@ public class v03_GameController : MonoBehaviour {
 							{Restart_Menu_Continue.anchoredPosition = new Vector2 (0, Restart_Menu_Continue.anchoredPosition.y);			
 							Restart_Menu.anchoredPosition = new Vector2 (Screen.height * 10, Restart_Menu.anchoredPosition.y);}            
 						else            		
-							{Pause_Menu.anchoredPosition = new Vector2 (0, Restart_Menu.anchoredPosition.y);}        
+							{Pause_Menu.anchoredPosition = new Vector2 (0, Pause_Menu.anchoredPosition.y);}        
 						}    
 				}
 			

@@ -23,6 +23,8 @@ public class GameTests
 	static T Find<T> (string name) => GameObject.Find (name).GetComponent<T> ();
 	static Vector3 Hero => GameObject.Find ("Hero").transform.position;
 	static bool Podkat => Find<Animator> ("Panda_Final").GetBool ("Podkat");
+	static float Off => Screen.height * 10;
+
 	static void Run (params string[] commands)
 	{
 		foreach (string command in commands) {Assert.DoesNotContain ("unknown", Program.Command (command));}
@@ -32,6 +34,23 @@ public class GameTests
 	{
 		for (int i = 0; i < frames && !done (); i++) {Run ("wait 1");}
 		Assert.True (done (), "not reached in " + frames + " frames");
+	}
+
+	static void Crash () => Until (() => Time.timeScale == 0);
+
+	// Runs frames with each obstacle taken out of the way once it is seen; returns them in order.
+	static List<GameObject> RunClear (int frames)
+	{
+		List<GameObject> seen = new List<GameObject> ();
+		for (int i = 0; i < frames; i++) {
+			Run ("wait 1");
+			foreach (GameObject barrier in GameObject.FindGameObjectsWithTag ("Barrier")) {
+				Assert.True (barrier.transform.position.z > Hero.z);
+				seen.Add (barrier);
+				UnityEngine.Object.Destroy (barrier);
+			}
+		}
+		return seen;
 	}
 
 	[Fact]
@@ -104,5 +123,141 @@ public class GameTests
 		Assert.True (Hero.z > 10);
 		Run ("A", "A", "wait 150");
 		Assert.InRange (Hero.x, -4.1f, -3.9f);
+	}
+
+	[Fact]
+	public void GroundPiecesKeepUnderTheHero ()
+	{
+		v01_Worl_Creator world = Find<v01_Worl_Creator> ("Camera");
+		for (int i = 0; i < 1000; i++) {
+			RunClear (1);
+			float z = world.Ground0.transform.position.z;
+			Assert.Equal (z + 50, world.Ground1.transform.position.z);
+			Assert.InRange (Hero.z, z + 10, z + 61);
+		}
+		Assert.True (Hero.z > 300);
+		Run ("Space", "wait 60");
+		Assert.True (Find<Hero_Collision> ("Hero").OnGround);
+		Assert.InRange (Hero.y, -0.1f, 0);
+	}
+
+	[Fact]
+	public void ObstaclesStartFixedThenFollowThePattern ()
+	{
+		List<GameObject> seen = RunClear (1000);
+		Assert.Equal (new[] { "R_Barrier1(Clone)", "M_Barrier1(Clone)", "L_Barrier1(Clone)" }, seen.Take (3).Select (b => b.name));
+		float[] z = seen.Select (b => b.transform.position.z).ToArray ();
+		Assert.Equal (new float[] { 40, 60, 80, 100, 120 }, z.Take (5));
+		Assert.All (z.Zip (z.Skip (1), (a, b) => b - a), step => Assert.InRange (step, Find<v01_Worl_Creator> ("Camera").Barrier_Range_Create, 20));
+		// 100 and 120 come in one frame with the same pick; from 140 on each follows the pattern.
+		string[] pattern = { "M", "LR", "L", "LR", "M", "LR", "M", "LR", "R", "LR" };
+		string[] groups = seen.Skip (5).Select (b => b.name.Split ('_')[0]).ToArray ();
+		Assert.True (groups.Length > 12);
+		Assert.Contains (Enumerable.Range (0, 10), k => groups.Select ((g, i) => g == pattern[(k + i) % 10]).All (same => same));
+	}
+
+	[Fact]
+	public void CoinIsCollectedCountedScoredAndChimes ()
+	{
+		Run ("wait 1");
+		GameObject coin = GameObject.FindGameObjectsWithTag ("Coins").Single ();
+		Assert.Equal (40, coin.transform.position.z);
+		Assert.Contains (coin.transform.position.x, new float[] { -4, 0, 4 });
+		coin.transform.position = new Vector3 (0, 0, 30);
+		Run ("wait 50");
+		Assert.DoesNotContain (coin, GameObject.FindGameObjectsWithTag ("Coins"));
+		Assert.Equal (new float[] { 50, 60, 70 }, GameObject.FindGameObjectsWithTag ("Coins").Select (c => c.transform.position.z));
+		Assert.Equal ("Coins: 1", game.CoinsUI.text);
+		Assert.Equal ("Score: " + (Math.Round (Hero.z) + 3), game.ScoreUI.text);
+		Assert.Equal ("CoinsS", Find<AudioSource> ("Camera").clip.name);
+	}
+
+	[Fact]
+	public void SpeedUpDoublesItsDistanceUpTo23 ()
+	{
+		v01_Worl_Creator world = Find<v01_Worl_Creator> ("Camera");
+		Run ("wait 120");
+		Assert.Equal ((100, 16, 19), (game.SpeedUp, game.Move_Speed, world.Barrier_Range_Create));
+		Program.Load ("Test");
+		game = Find<v03_GameController> ("Camera");
+		world = Find<v01_Worl_Creator> ("Camera");
+		game.Move_Speed = 23;
+		Run ("wait 80");
+		Assert.Equal ((50, 23, 20), (game.SpeedUp, game.Move_Speed, world.Barrier_Range_Create));
+	}
+
+	[Fact]
+	public void CrashInTheMiddleLaneStopsTheRun ()
+	{
+		// No coin is left to chime in the crash's frame, after the crash's clip.
+		Until (() => {
+			foreach (GameObject coin in GameObject.FindGameObjectsWithTag ("Coins")) {UnityEngine.Object.Destroy (coin);}
+			return Time.timeScale == 0;
+		});
+		Assert.InRange (Hero.z, 59, 60);
+		Assert.Equal (new Vector2 (0, 100), game.Restart_Menu.anchoredPosition);
+		Assert.Equal ("Spring", Find<AudioSource> ("Camera").clip.name);
+		Assert.NotNull (GameObject.Find ("ads_b(Clone)"));
+	}
+
+	[Fact]
+	public void FinishedVideoGivesOneContinueOf100Units ()
+	{
+		Crash ();
+		Run ("Play_Video");
+		Assert.Equal (new Vector2 (0, 200), game.Restart_Menu_Continue.anchoredPosition);
+		Assert.Equal (new Vector2 (Off, 100), game.Restart_Menu.anchoredPosition);
+		Run ("Continue");
+		Assert.Equal (new Vector2 (Off, 200), game.Restart_Menu_Continue.anchoredPosition);
+		Assert.Equal ((1f, 50), (Time.timeScale, game.SpeedUp));
+		float from = Hero.z;
+		v01_Worl_Creator world = Find<v01_Worl_Creator> ("Camera");
+		UnityEngine.Object.Instantiate (world.M_Barrier1, new Vector3 (0, 0, from + 20), Quaternion.identity);
+		UnityEngine.Object.Instantiate (world.M_Barrier1, new Vector3 (0, 0, from + 110), Quaternion.identity);
+		Until (() => Hero.z >= from + 99);
+		Crash ();
+		Assert.InRange (Hero.z, from + 100, from + 110);
+		Assert.Equal (0, game.Restart_Menu.anchoredPosition.x);
+		Run ("Play_Video");
+		Assert.Equal (0, game.Restart_Menu.anchoredPosition.x);
+		Assert.Equal (Off, game.Restart_Menu_Continue.anchoredPosition.x);
+	}
+
+	[Fact]
+	public void SkippedVideoShowsThePauseMenu ()
+	{
+		Crash ();
+		Advertisement.result = ShowResult.Skipped;
+		Run ("Play_Video");
+		Assert.Equal (new Vector2 (0, 300), game.Pause_Menu.anchoredPosition);
+		Assert.Equal (Off, game.Restart_Menu_Continue.anchoredPosition.x);
+	}
+
+	[Fact]
+	public void PauseStopsTimeUntilPlay ()
+	{
+		Run ("wait 1", "Pause");
+		float z = Hero.z;
+		Assert.Equal (new Vector2 (0, 300), game.Pause_Menu.anchoredPosition);
+		Assert.NotNull (GameObject.Find ("ads_b(Clone)"));
+		Run ("wait 10");
+		Assert.Equal (z, Hero.z);
+		Run ("Play", "wait 10");
+		Assert.Equal (Off, game.Pause_Menu.anchoredPosition.x);
+		Assert.True (Hero.z > z);
+	}
+
+	[Fact]
+	public void RestartLoadsTheRunAfreshAndMainMenuLeavesIt ()
+	{
+		Crash ();
+		Run ("Restart");
+		Assert.NotSame (game, game = Find<v03_GameController> ("Camera"));
+		Assert.Equal ((16f, 0f), (Hero.z, game.Score));
+		Run ("wait 1");
+		Assert.Equal (1, Time.timeScale);
+		Run ("Main_menu");
+		Assert.Equal ("Main_menu", Engine.scene);
+		Assert.Null (GameObject.Find ("Camera"));
 	}
 }
