@@ -98,9 +98,9 @@ public static class Program
 		game.Step2 = new AudioClip { name = "Step2" };
 
 		// Two pieces, each Ground_Range_Create long, lying end to end from their z.
-		world.Ground_Range_Create = 50;
-		world.Ground0 = Ground ("Ground0", 0);
-		world.Ground1 = Ground ("Ground1", 50);
+		float length = world.Ground_Range_Create = 50;
+		world.Ground0 = Ground ("Ground0", 0, length);
+		world.Ground1 = Ground ("Ground1", length, length);
 		// Each obstacle blocks the lanes its group names: L at x -4, M at 0, R at 4, LR both sides.
 		foreach (FieldInfo f in typeof (v01_Worl_Creator).GetFields ().Where (f => f.FieldType == typeof (GameObject) && f.Name.Contains ("_Barrier"))) {
 			GameObject barrier = Engine.Prefab (f.Name, "Barrier");
@@ -126,11 +126,11 @@ public static class Program
 		box.size = size;
 	}
 
-	static GameObject Ground (string name, float z)
+	static GameObject Ground (string name, float z, float length)
 	{
 		GameObject ground = new GameObject (name) { tag = "Ground" };
 		ground.transform.position = new Vector3 (0, 0, z);
-		Box (ground, new Vector3 (0, -0.5f, 25), new Vector3 (12, 1, 50));
+		Box (ground, new Vector3 (0, -0.5f, length / 2), new Vector3 (12, 1, length));
 		return ground;
 	}
 
