@@ -132,36 +132,36 @@ public class v01_Worl_Creator : MonoBehaviour {
 		if (N == 12) {LR_Barrier();}
 	
 
-		// These thresholds sit one to five steps behind the next spawn point, so if the hero falls
-		// behind, up to six obstacles spawn in one frame.
+		// These thresholds sit one to five steps behind the next spawn point; while the distance is
+		// past any of them, one obstacle spawns each frame.
 		Barrier_Point_Create1 = Barrier_Point_Create - Barrier_Range_Create;
 		Barrier_Point_Create2 = Barrier_Point_Create1 - Barrier_Range_Create;
 		Barrier_Point_Create3 = Barrier_Point_Create2 - Barrier_Range_Create;
 		Barrier_Point_Create4 = Barrier_Point_Create3 - Barrier_Range_Create;
 		Barrier_Point_Create5 = Barrier_Point_Create4 - Barrier_Range_Create;
 
-		// Every obstacle spawned in one frame uses the same Barrier_Select; only N moves on.
+		// One obstacle a frame, so each uses the Barrier_Select that its own N picked.
 		if (game.Range > Barrier_Point_Create) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}
-		if (game.Range > Barrier_Point_Create1) {
+		else if (game.Range > Barrier_Point_Create1) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}
-		if (game.Range > Barrier_Point_Create2) {
+		else if (game.Range > Barrier_Point_Create2) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}
-		if (game.Range > Barrier_Point_Create3) {
+		else if (game.Range > Barrier_Point_Create3) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}
-		if (game.Range > Barrier_Point_Create4) {
+		else if (game.Range > Barrier_Point_Create4) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}
-		if (game.Range > Barrier_Point_Create5) {
+		else if (game.Range > Barrier_Point_Create5) {
 		Barrier_Point_Create = Barrier_Point_Create + Barrier_Range_Create;
 		Object_Creator = Instantiate(Barrier_Select , new Vector3(0f, 0f , Barrier_Point_Create), Quaternion.identity) as GameObject;
 		N++;}

@@ -81,7 +81,7 @@ public class v03_GameController : MonoBehaviour {
 
 	public void Play_Video()
 	{
-		if (End_Game == false) {		
+		if (End_Game == false && Advertisement.IsReady("rewardedVideo")) {		
 			// Menus are hidden by moving them far off-screen, not by disabling them.
 			Restart_Menu.anchoredPosition = new Vector2 (Screen.height * 10, Restart_Menu.anchoredPosition.y);		
 			ShowAds ();
@@ -163,12 +163,12 @@ public class v03_GameController : MonoBehaviour {
 				{resultCallback = result =>        
 					{           
 						// Only a fully watched video opens the continue menu; a skipped or failed
-						// video shows the pause menu.
+						// video shows the restart menu again.
 						if (result == ShowResult.Finished)            
 							{Restart_Menu_Continue.anchoredPosition = new Vector2 (0, Restart_Menu_Continue.anchoredPosition.y);			
 							Restart_Menu.anchoredPosition = new Vector2 (Screen.height * 10, Restart_Menu.anchoredPosition.y);}            
 						else            		
-							{Pause_Menu.anchoredPosition = new Vector2 (0, Pause_Menu.anchoredPosition.y);}        
+							{Restart_Menu.anchoredPosition = new Vector2 (0, Restart_Menu.anchoredPosition.y);}        
 						}    
 				}
 			

@@ -16,6 +16,7 @@ public class GameTests
 		// Each test starts as the program does: time at its normal scale, videos watched to the end.
 		Time.timeScale = 1;
 		Advertisement.result = ShowResult.Finished;
+		Advertisement.ready = true;
 		Program.Load ("Test");
 		game = Find<v03_GameController> ("Camera");
 	}
@@ -149,9 +150,8 @@ public class GameTests
 		float[] z = seen.Select (b => b.transform.position.z).ToArray ();
 		Assert.Equal (new float[] { 40, 60, 80, 100, 120 }, z.Take (5));
 		Assert.All (z.Zip (z.Skip (1), (a, b) => b - a), step => Assert.InRange (step, Find<v01_Worl_Creator> ("Camera").Barrier_Range_Create, 20));
-		// 100 and 120 come in one frame with the same pick; from 140 on each follows the pattern.
 		string[] pattern = { "M", "LR", "L", "LR", "M", "LR", "M", "LR", "R", "LR" };
-		string[] groups = seen.Skip (5).Select (b => b.name.Split ('_')[0]).ToArray ();
+		string[] groups = seen.Skip (3).Select (b => b.name.Split ('_')[0]).ToArray ();
 		Assert.True (groups.Length > 12);
 		Assert.Contains (Enumerable.Range (0, 10), k => groups.Select ((g, i) => g == pattern[(k + i) % 10]).All (same => same));
 	}
@@ -224,13 +224,17 @@ public class GameTests
 	}
 
 	[Fact]
-	public void SkippedVideoShowsThePauseMenu ()
+	public void SkippedOrMissingVideoKeepsTheRestartMenu ()
 	{
 		Crash ();
+		Advertisement.ready = false;
+		Run ("Play_Video");
+		Assert.Equal (new Vector2 (0, 100), game.Restart_Menu.anchoredPosition);
+		Advertisement.ready = true;
 		Advertisement.result = ShowResult.Skipped;
 		Run ("Play_Video");
-		Assert.Equal (new Vector2 (0, 300), game.Pause_Menu.anchoredPosition);
-		Assert.Equal (Off, game.Restart_Menu_Continue.anchoredPosition.x);
+		Assert.Equal (new Vector2 (0, 100), game.Restart_Menu.anchoredPosition);
+		Assert.Equal ((Off, Off, 0f), (game.Pause_Menu.anchoredPosition.x, game.Restart_Menu_Continue.anchoredPosition.x, Time.timeScale));
 	}
 
 	[Fact]
