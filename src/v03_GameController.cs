@@ -122,11 +122,11 @@ public class v03_GameController : MonoBehaviour {
 
 	public void Jump()
 	{
-		Hero_Collision jp = Hero.GetComponent<Hero_Collision> ();
+		Hero_Collision collision = Hero.GetComponent<Hero_Collision> ();
 		// Only a grounded hero can jump; Update sets the fall speed once 2.7 units above the start
 		// height are reached.
-		if (jp.OnGround == true) {
-			jp.OnGround = false;
+		if (collision.OnGround == true) {
+			collision.OnGround = false;
 			Move_up = 12;
 			Jump_Position = Hero.transform.position.y;			
 		}
@@ -180,7 +180,7 @@ public class v03_GameController : MonoBehaviour {
 	{
 
 		Hero_Collision collision = Hero.GetComponent<Hero_Collision> (); 
-		v01_Worl_Creator create_s = GetComponent<v01_Worl_Creator> ();
+		v01_Worl_Creator world = GetComponent<v01_Worl_Creator> ();
 		// N_Coll of 1 marks a new crash; raising it to 2 keeps the crash handling from running
 		// again next frame.
 		if (collision.N_Coll == 1) {
@@ -212,7 +212,7 @@ public class v03_GameController : MonoBehaviour {
 		// Each time the distance passes the threshold, the threshold doubles, speed rises by 1 up
 		// to 23, and obstacle spacing shrinks by 1.
 		if (SpeedUp < Range) {
-			if (Move_Speed <= 22) {SpeedUp = SpeedUp+SpeedUp;Move_Speed +=1; create_s.Barrier_Range_Create -=1;}	
+			if (Move_Speed <= 22) {SpeedUp = SpeedUp+SpeedUp;Move_Speed +=1; world.Barrier_Range_Create -=1;}	
 		}
 
 		Range = Hero.transform.position.z;
