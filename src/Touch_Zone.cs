@@ -22,19 +22,19 @@ public class Touch_Zone : MonoBehaviour, IDragHandler, IBeginDragHandler,IEndDra
 
 		// Each command runs once and is cleared to 0, so one swipe never repeats.
 		if (line == 1) {
-			game.GetComponent<v03_GameController>().Mmove_Right();
+			game.Mmove_Right();
 			line = 0;
 		}
 		if (line == -1) {
-			game.GetComponent<v03_GameController>().Mmove_Left();
+			game.Mmove_Left();
 			line = 0;
 		}
 		if (line == 2) {
-			game.GetComponent<v03_GameController>().Jump();
+			game.Jump();
 			line = 0;
 		}
 		if (line == -2) {
-			game.GetComponent<v03_GameController>().Podkat();
+			game.Podkat();
 			line = 0;
 		}
 	
@@ -55,7 +55,6 @@ public class Touch_Zone : MonoBehaviour, IDragHandler, IBeginDragHandler,IEndDra
 
 	public void OnEndDrag(PointerEventData eventData)
 	{
-		v03_GameController game = GetComponent<v03_GameController> ();
 		// The larger axis wins: horizontal gives ±1 (lane), vertical gives ±2 (jump up, slide
 		// down).
 		if (Mathf.Abs (_TouchPos_X) > Mathf.Abs (_TouchPos_Y)) {
