@@ -34,7 +34,7 @@ public class test_move : MonoBehaviour {
 		ASinX = SinX / 4;
 		ASinX = Mathf.Clamp (ASinX, -1f, 1f);
 	
-		if (line == -1) {TargetHero_Position =- 4;}
+		if (line == -1) {TargetHero_Position = -4;}
 		if (line == 0) {TargetHero_Position = 0;}
 		if (line == 1) {TargetHero_Position = 4;}
 

@@ -235,7 +235,7 @@ public class v03_GameController : MonoBehaviour {
 		// arrive.
 		line = Mathf.Clamp (line, -1, +1); 
 
-		if (line == -1) {TargetHero_Position =- 4;}
+		if (line == -1) {TargetHero_Position = -4;}
 		if (line == 0) {TargetHero_Position = 0;}
 		if (line == 1) {TargetHero_Position = 4;}
 	}
@@ -254,7 +254,7 @@ public class v03_GameController : MonoBehaviour {
 		Angle_Z = -Angle_Y / 6;	
 
 		if (AngleRange < TargetHero_Position) {AngleRange += Move_Speed*Time.deltaTime; if (AngleRange >  4) {AngleRange = 4;}}
-		if (AngleRange > TargetHero_Position) {AngleRange -= Move_Speed*Time.deltaTime;; if (AngleRange < -4) {AngleRange = -4;}}
+		if (AngleRange > TargetHero_Position) {AngleRange -= Move_Speed*Time.deltaTime; if (AngleRange < -4) {AngleRange = -4;}}
 		// In the middle lane, AngleRange drifts back toward 0 at 1 unit per second.
 		if (line == 0) {if (AngleRange < 0) {AngleRange += 1*Time.deltaTime;}}
 		if (line == 0) {if (AngleRange > 0) {AngleRange -= 1*Time.deltaTime;}}
