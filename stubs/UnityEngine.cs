@@ -155,7 +155,6 @@ namespace UnityEngine
 		public static Quaternion identity => new Quaternion (0, 0, 0, 1);
 
 		// Turns z degrees about the z axis, then x about the x axis, then y about the y axis.
-		// Turns z degrees about the z axis, then x about the x axis, then y about the y axis.
 		public static Quaternion Euler (float x, float y, float z)
 		{
 			float r = MathF.PI / 360;
